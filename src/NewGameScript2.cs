@@ -1,0 +1,23 @@
+using UnityEngine;
+
+/// <summary>
+/// Tapping this object's collider loads the next scene in build order.
+/// </summary>
+public class NewGameScript2 : MonoBehaviour 
+{
+	
+	void Start () 
+	{
+		
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+	}
+	
+	void OnMouseDown()
+	{
+		Application.LoadLevel(Application.loadedLevel+1);
+	}
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+/// <summary>
+/// Tapping this object's collider skips ahead three scenes in build order.
+/// </summary>
+public class NewGameScript3: MonoBehaviour 
+{
+	
+	void Start () 
+	{
+		
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+	}
+
+	void OnMouseDown()
+	{
+		Application.LoadLevel(Application.loadedLevel+3);
+	}
+}
