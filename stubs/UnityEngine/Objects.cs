@@ -29,8 +29,7 @@ namespace UnityEngine
 
 		public static void DontDestroyOnLoad(GameObject target) => target.kept = true;
 
-		public static Object[] FindObjectsOfType(Type type) =>
-			Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).Where(type.IsInstanceOfType).ToArray<Object>();
+		public static Object[] FindObjectsOfType(Type type) => Engine.Live<Component>().Where(type.IsInstanceOfType).ToArray<Object>();
 
 		/// <summary>Copies the object with its children and components; references to parts of the original point to the copy's.</summary>
 		public static GameObject Instantiate(GameObject original)
@@ -243,6 +242,6 @@ namespace UnityEngine
 				if (b.enabled && b.started && b.gameObject.activeInHierarchy) b.Call(method);
 		}
 
-		static T[] Live<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToArray();
+		internal static T[] Live<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToArray();
 	}
 }
