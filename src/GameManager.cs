@@ -106,9 +106,8 @@ public class GameManager : MonoBehaviour
 
         selectedKnife = PlayerPrefs.GetInt("Knife");
 
-        // The index runs from 0 to UnlockedKnife.Count-1 but reads knife. With nothing unlocked,
-        // Range(0,0) returns 0.
-        InstantiateKnife = Instantiate(knife[Random.Range(0,UnlockedKnife.Count)]) as GameObject;
+        // The knife chosen in the shop; with no "Knife" key GetInt returns 0.
+        InstantiateKnife = Instantiate(knife[selectedKnife]) as GameObject;
     }
     
 	void Update()
@@ -212,7 +211,7 @@ public class GameManager : MonoBehaviour
         Destroy(InstantiateKnife.gameObject);
         GameObject.FindGameObjectWithTag("Finish").GetComponent<Animator>().SetBool("Idle", true);
         GameObject.FindGameObjectWithTag("Finish").GetComponent<Animator>().SetBool("Injured", false);
-        InstantiateKnife = Instantiate(knife[Random.Range(0, UnlockedKnife.Count)]) as GameObject;
+        InstantiateKnife = Instantiate(knife[selectedKnife]) as GameObject;
         shopbtn.SetActive(true);
         // Only one object tagged Blood is removed per call.
         if (GameObject.FindGameObjectWithTag("Blood") != null)

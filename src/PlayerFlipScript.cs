@@ -56,7 +56,7 @@ using UnityEngine.UI;
     private bool CheckBlood;
     float dis1;
 
-    void FixedUpdate () 
+    void Update () 
 	{
         dis1 = Vector3.Distance(direction1.transform.position, transform.position);
         // Runs before the kinematic check, so the snap also applies to a knife in flight.
@@ -68,7 +68,8 @@ using UnityEngine.UI;
         if (!rigidbody.isKinematic)
 			return;
 
-        if (!GameManager.ShopOpen)
+        // Input is read every frame, as button events last one frame; while paused (timeScale 0) no swipe counts.
+        if (!GameManager.ShopOpen && Time.timeScale > 0)
         {
             
             if (Input.GetMouseButtonDown(0))
@@ -167,7 +168,7 @@ using UnityEngine.UI;
         // The next knife spawns 0.5 s after a hit, unless the level was won.
         if (!GameManager.instance.gamewin)
         {
-            GameManager.instance.InstantiateKnife = Instantiate(GameManager.instance.knife[Random.Range(0, GameManager.instance.UnlockedKnife.Count)]) as GameObject;
+            GameManager.instance.InstantiateKnife = Instantiate(GameManager.instance.knife[GameManager.selectedKnife]) as GameObject;
         }
     }
 

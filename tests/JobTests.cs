@@ -115,6 +115,8 @@ public class JobTests
 	[Fact]
 	public void RoundStartSetsUpALevel()
 	{
+		PlayerPrefs.SetInt("isKnife3Purchased", 1);
+		PlayerPrefs.SetInt("Knife", 3);
 		var gm = Round();
 		var game = Look();
 		Assert.DoesNotContain("TapToStart", game);
@@ -122,6 +124,7 @@ public class JobTests
 		Assert.Equal(gm.levelCounter + 1, game.Count(l => l.StartsWith("KnifeIcon") && l.EndsWith("(Clone)")));
 		Assert.Contains("Scoretext: 0", game);
 		Assert.Contains(gm.InstantiateKnife.name, game);
+		Assert.Equal("Knife3(Clone)", gm.InstantiateKnife.name);
 		Assert.True(Knife.isKinematic);
 	}
 
@@ -141,6 +144,8 @@ public class JobTests
 	[Fact]
 	public void BoardHitsScore_TheLastOneWins()
 	{
+		PlayerPrefs.SetInt("isKnife2Purchased", 1);
+		PlayerPrefs.SetInt("Knife", 2);
 		var gm = Round(2);
 		Do(Swipe, "hit target");
 		Assert.Contains("Scoretext: 1", Look());
@@ -151,6 +156,7 @@ public class JobTests
 		Assert.Same(thrown, gm.InstantiateKnife);
 		Do("wait 0.2");
 		Assert.NotSame(thrown, gm.InstantiateKnife);
+		Assert.Equal("Knife2(Clone)", gm.InstantiateKnife.name);
 		Assert.True(Knife.isKinematic);
 		Clear();
 		while (GameManager.score < gm.levelCounter + 1) Do(Swipe, "hit target", "wait 0.6");
@@ -197,6 +203,8 @@ public class JobTests
 	[Fact]
 	public void RewardedVideoRevives_SkipLeadsToGameOver()
 	{
+		PlayerPrefs.SetInt("isKnife4Purchased", 1);
+		PlayerPrefs.SetInt("Knife", 4);
 		var gm = Round(2);
 		Do(Swipe, "hit target", "wait 0.6", Swipe, "hit girl", "wait 0.1");
 		var dead = gm.InstantiateKnife;
@@ -210,6 +218,7 @@ public class JobTests
 		Assert.Equal(gm.levelCounter + 1, game.Count(l => l.StartsWith("KnifeIcon") && l.EndsWith("(Clone)")));
 		Assert.Null(GameObject.FindGameObjectWithTag("Blood"));
 		Assert.True(dead == null);
+		Assert.Equal("Knife4(Clone)", gm.InstantiateKnife.name);
 		Assert.True(Knife.isKinematic);
 		Assert.Equal(1, GameManager.score);
 
