@@ -91,7 +91,7 @@ public class GameManager : MonoBehaviour
         for (int i = 0; i <= levelCounter; i++)
         {
 
-            knifeobjs[i] = Instantiate(knifeSprites[i]) as GameObject;
+            knifeobjs[i] = Instantiate(knifeSprites[i]);
         }
 
         Scoretext.text = score.ToString();
@@ -107,7 +107,7 @@ public class GameManager : MonoBehaviour
         selectedKnife = PlayerPrefs.GetInt("Knife");
 
         // The knife chosen in the shop; with no "Knife" key GetInt returns 0.
-        InstantiateKnife = Instantiate(knife[selectedKnife]) as GameObject;
+        InstantiateKnife = Instantiate(knife[selectedKnife]);
     }
     
 	void Update()
@@ -211,7 +211,7 @@ public class GameManager : MonoBehaviour
         Destroy(InstantiateKnife.gameObject);
         GameObject.FindGameObjectWithTag("Finish").GetComponent<Animator>().SetBool("Idle", true);
         GameObject.FindGameObjectWithTag("Finish").GetComponent<Animator>().SetBool("Injured", false);
-        InstantiateKnife = Instantiate(knife[selectedKnife]) as GameObject;
+        InstantiateKnife = Instantiate(knife[selectedKnife]);
         shopbtn.SetActive(true);
         // Only one object tagged Blood is removed per call.
         if (GameObject.FindGameObjectWithTag("Blood") != null)

@@ -168,7 +168,7 @@ using UnityEngine.UI;
         // The next knife spawns 0.5 s after a hit, unless the level was won.
         if (!GameManager.instance.gamewin)
         {
-            GameManager.instance.InstantiateKnife = Instantiate(GameManager.instance.knife[GameManager.selectedKnife]) as GameObject;
+            GameManager.instance.InstantiateKnife = Instantiate(GameManager.instance.knife[GameManager.selectedKnife]);
         }
     }
 
