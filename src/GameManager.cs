@@ -254,7 +254,6 @@ public class GameManager : MonoBehaviour
     public void ShopBtn()
     {
         pausebtn.SetActive(false);
-        pausebtn.SetActive(false);
         shopPanel.SetActive(true);
         shopbtn.SetActive(false);
         ShopOpen = true;

@@ -127,7 +127,6 @@ public class ShopControlScript : MonoBehaviour {
 				KnifeBuybtn [itemNo].gameObject.SetActive (false);
 				PlayerPrefs.SetInt ("Knife", itemNo);   
 
-				SelectedText [itemNo].text = "Selected";
 			}
 			if (PlayerPrefs.GetInt ("isKnife" + itemNo + "Purchased") == 1) {
 				PlayerPrefs.SetInt ("Knife", itemNo);   
