@@ -7,12 +7,12 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>The engine is one static world: each test starts from scene 0 with PlayerPrefs cleared.</summary>
-public class JobTests
+public class GameTests
 {
 	const string Swipe = "swipe 540 400 540 1400";
 	readonly StringWriter output = new StringWriter();
 
-	public JobTests()
+	public GameTests()
 	{
 		Console.SetOut(output);
 		if (AppodealDemo.instance) UnityEngine.Object.Destroy(AppodealDemo.instance.gameObject);
